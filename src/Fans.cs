@@ -41,14 +41,14 @@ public class Fans : MonoBehaviour
     }
 
     /// <summary>
-    /// Each fan is picked on its own by Percentage.fifty, so the number of fans that jump varies on
+    /// Each fan is picked on its own by Percentage.thirty, so the number of fans that jump varies on
     /// every call.
     /// </summary>
     public void jump30()
     {
         foreach (GameObject fan in fans)
         {
-            if (Percentage.fifty()){
+            if (Percentage.thirty()){
                 fan.GetComponentInChildren<Animator>().SetTrigger("jump");
             }
 
@@ -57,13 +57,13 @@ public class Fans : MonoBehaviour
     }
 
     /// <summary>
-    /// Each fan is picked on its own by Percentage.thirty.
+    /// Each fan is picked on its own by Percentage.fifty.
     /// </summary>
     public void jump50()
     {
         foreach (GameObject fan in fans)
         {
-            if (Percentage.thirty())
+            if (Percentage.fifty())
             {
                 fan.GetComponentInChildren<Animator>().SetTrigger("jump");
             }

@@ -192,8 +192,25 @@ public class GameManager : MonoBehaviour
         }
     }
 
-    public void load2P() {
+    // The main menu's buttons.
+    public void load1P() {
+        mode = MODE.MODE_1P;
+        gameState = GameState.STATE_ROUND_INIT;
+    }
 
+    public void load2P() {
+        mode = MODE.MODE_2P;
+        gameState = GameState.STATE_ROUND_INIT;
+    }
+
+    public void loadMultiBot1P() {
+        mode = MODE.MODE_MULTI_BOT_1P;
+        gameState = GameState.STATE_ROUND_INIT;
+    }
+
+    public void loadMultiBot2P() {
+        mode = MODE.MODE_MULTI_BOT_2P;
+        gameState = GameState.STATE_ROUND_INIT;
     }
 
     void SceneLoadNotify(Scene scene, LoadSceneMode m)

@@ -50,8 +50,8 @@ public class Glove : MonoBehaviour {
 
             Effect.instance.playHit(coll.gameObject.transform.position);
 
-            // This slows the whole game to 0.75 for the hit; GameManager sets it back to 1 at
-            // round finish.
+            // This slows the whole game to 0.75 for the hit; the target's Pendulum sets it back to 1
+            // when it unlocks.
             Time.timeScale = 0.75f;
 
             
