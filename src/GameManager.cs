@@ -71,6 +71,7 @@ public class GameManager : MonoBehaviour
         else if (instance != this)
         {
             Destroy(gameObject);
+            return;
         }
 
         // Every scene load, the first one included, sets STATE_MAIN_MENU. Update then clears the

@@ -19,7 +19,7 @@ public class Glove : MonoBehaviour {
         if (coll.gameObject.CompareTag("HEAD_TAG") && GameManager.instance.gameState == GameState.STATE_PLAY) {
 
             // Five parents up is the fighter root that holds Player1. A hurt or dead attacker, or
-            // a dead target, scores nothing.
+            // a dead or respawning target, scores nothing.
             if (transform.parent.parent.parent.parent.parent.gameObject.GetComponent<Player1>().state == Player1.STATE.HURT) {
                 return;
             }
@@ -27,6 +27,9 @@ public class Glove : MonoBehaviour {
                 return;
             }
             else if (coll.gameObject.transform.parent.gameObject.GetComponentInParent<Player1>().state == Player1.STATE.DEAD) {
+                return;
+            }
+            else if (coll.gameObject.transform.parent.gameObject.GetComponentInParent<Player1>().state == Player1.STATE.RESPAWM) {
                 return;
             }
             

@@ -363,6 +363,16 @@ public class GameTests
         Assert.Equal(Player1.STATE.FIGHT, fighter("bot").state);
         Assert.False(part("bot", "Respawn").activeSelf);
         Assert.False(part("bot", "Pendulum").GetComponent<Rigidbody2D>().isKinematic);
+
+        // A glove on a bot that arrives in PLAY does not cut its respawn short.
+        run("wait 0.5");
+        punch("p1", "bot", 3);
+        run("wait 8");
+        Assert.Equal(Player1.STATE.RESPAWM, fighter("bot").state);
+        run("punch p1 bot", "wait 2.5");
+        Assert.Equal(Player1.STATE.FIGHT, fighter("bot").state);
+        Assert.False(part("bot", "Respawn").activeSelf);
+        Assert.False(part("bot", "Pendulum").GetComponent<Rigidbody2D>().isKinematic);
     }
 
     [Fact]
