@@ -5,12 +5,6 @@ public class BOT : Player1
     public GameObject target;
     protected CountDown sleep = new CountDown(0);
 
-    public BOT()
-        : base()
-    {
-
-    }
-
     void Start()
     {
 

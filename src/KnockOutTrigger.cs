@@ -2,12 +2,6 @@ using UnityEngine;
 
 public class KnockOutTrigger : MonoBehaviour
 {
-
-    public KnockOutTrigger() 
-	    : base() {
-		
-	}
-
 	void OnTriggerEnter2D(Collider2D other)
     {
         if (other.gameObject.CompareTag("PENDULUM_TAG"))
