@@ -27,10 +27,10 @@ public class Effect : MonoBehaviour
     // Use this for initialization
     void Start () {
         effect = (GameObject)(Instantiate(Resources.Load("Effect")));
-        GameObject key = effect.transform.FindChild("Hit").gameObject;
+        GameObject hit = effect.transform.FindChild("Hit").gameObject;
         // One particle copy is made once and moved to each hit, so a new hit restarts it instead
         // of adding another one.
-        clone = Instantiate<GameObject>(key);
+        clone = Instantiate<GameObject>(hit);
         clone.SetActive(true);
 
 	}

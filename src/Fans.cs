@@ -12,7 +12,7 @@ public class Fans : MonoBehaviour
 
     public GameObject[] fans;
 
-    private CountDown jumTime = new CountDown(3);
+    private CountDown jumpTime = new CountDown(3);
 
     private FanState state = FanState.SIT;
 
@@ -33,7 +33,7 @@ public class Fans : MonoBehaviour
     }
 
     /// <summary>
-    /// This only switches state; Update then calls wave every frame until jumTime expires.
+    /// This only switches state; Update then calls wave every frame until jumpTime expires.
     /// </summary>
     public void jump()
     {
@@ -102,7 +102,7 @@ public class Fans : MonoBehaviour
                 // Because this runs every frame while JUMP lasts, each fan gets a new chance of a
                 // jump trigger on every frame.
                 wave();
-                if (jumTime.expire()){
+                if (jumpTime.expire()){
                     state = FanState.SIT;
                 }
             break;

@@ -13,13 +13,13 @@ public class GameManager : MonoBehaviour
     //1P or 2P
     public MODE mode;
 
-    private bool isSceenLoaded = false;
+    private bool isSceneLoaded = false;
 
     public GameState gameState = GameState.STATE_LOAD_SCENE;
     public GameState preState = GameState.STATE_LOAD_SCENE;
 
     
-    private const int COWN_DOWN = 3;
+    private const int COUNT_DOWN = 3;
 
     private CountDown roundTransition = new CountDown(1f);
 
@@ -96,10 +96,10 @@ public class GameManager : MonoBehaviour
             DestroyImmediate(player2);
         }
 
-        GameObject[] sprites = GameObject.FindGameObjectsWithTag("MULTI_BOT_TAG");
+        GameObject[] bots = GameObject.FindGameObjectsWithTag("MULTI_BOT_TAG");
 
-        foreach (GameObject sprite in sprites) {
-            Destroy(sprite);
+        foreach (GameObject bot in bots) {
+            Destroy(bot);
         }
 
         // A new CountDown restarts the round clock at ROUND_TIME (45 seconds).
@@ -216,7 +216,7 @@ public class GameManager : MonoBehaviour
 
     void SceneLoadNotify(Scene scene, LoadSceneMode m)
     {
-        isSceenLoaded = true;
+        isSceneLoaded = true;
 
         gameState = GameState.STATE_MAIN_MENU;
     }
