@@ -5,8 +5,8 @@ public class CameraControll : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		float targetWDivHR = 1.77777778f;
-		float currentWDivHR = (float)Screen.width/(float)Screen.height;
-		Debug.Log("w:"+(float)Screen.width+"-H:"+(float)Screen.height + "-rate:"+currentWDivHR);
+		float currentWDivHR = (float)Screen.width/Screen.height;
+		Debug.Log("w:"+Screen.width+"-H:"+Screen.height + "-rate:"+currentWDivHR);
 
 		// Screens narrower than 16:9 by more than 0.11 get a larger orthographic size. For
 		// example, 16:10 gives 1.6 + 0.11 = 1.71, which is below 1.78.
@@ -19,7 +19,7 @@ public class CameraControll : MonoBehaviour {
 	void StartTemp () {
 		float targetWDivHR = 1.77777778f;
 		
-		float currentWDivHR = (float)Screen.width/(float)Screen.height;
+		float currentWDivHR = (float)Screen.width/Screen.height;
 		
 		// fhr below 1 letterboxes the view. For example, 4:3 gives fhr 0.75, so the viewport
 		// height is 0.75 and y is 0.125.

@@ -26,7 +26,7 @@ public class Effect : MonoBehaviour
 
     // Use this for initialization
     void Start () {
-        effect = (GameObject)(Instantiate(Resources.Load("Effect")));
+        effect = (GameObject)Instantiate(Resources.Load("Effect"));
         GameObject hit = effect.transform.FindChild("Hit").gameObject;
         // One particle copy is made once and moved to each hit, so a new hit restarts it instead
         // of adding another one.

@@ -119,8 +119,8 @@ public class GameManager : MonoBehaviour
     {
         reset();
 
-        player1 = (GameObject)(Instantiate(Resources.Load("Player1")));
-        player2 = (GameObject)(Instantiate(Resources.Load("BOT")));
+        player1 = (GameObject)Instantiate(Resources.Load("Player1"));
+        player2 = (GameObject)Instantiate(Resources.Load("BOT"));
 
         player1.SetActive(true);
         player2.SetActive(true);
@@ -131,8 +131,8 @@ public class GameManager : MonoBehaviour
     public void init2P() {
         reset();
 
-        player1 = (GameObject)(Instantiate(Resources.Load("Player1")));
-        player2 = (GameObject)(Instantiate(Resources.Load("Player2")));
+        player1 = (GameObject)Instantiate(Resources.Load("Player1"));
+        player2 = (GameObject)Instantiate(Resources.Load("Player2"));
 
         player1.SetActive(true);
         player2.SetActive(true);
@@ -142,7 +142,7 @@ public class GameManager : MonoBehaviour
     {
         reset();
 
-        player1 = (GameObject)(Instantiate(Resources.Load("Player1")));
+        player1 = (GameObject)Instantiate(Resources.Load("Player1"));
         // In multi-bot modes players start with 5 HP and bots with 3.
         player1.GetComponent<Player1>().HP = 5;
         player1.SetActive(true);
@@ -152,7 +152,7 @@ public class GameManager : MonoBehaviour
         if (botNum == 0)
         {
             botNum++;
-            GameObject bot = (GameObject)(Instantiate(Resources.Load("BOT_2")));
+            GameObject bot = (GameObject)Instantiate(Resources.Load("BOT_2"));
             bot.SetActive(true);
             bot.GetComponent<Player1>().HP = 3;
             bot.GetComponent<Player1>().playRespawn();
@@ -162,8 +162,8 @@ public class GameManager : MonoBehaviour
     public void initMultiBot2P() {
         reset();
 
-        player1 = (GameObject)(Instantiate(Resources.Load("Player1")));
-        player2 = (GameObject)(Instantiate(Resources.Load("Player2_2")));
+        player1 = (GameObject)Instantiate(Resources.Load("Player1"));
+        player2 = (GameObject)Instantiate(Resources.Load("Player2_2"));
 
         player1.GetComponent<Player1>().HP = 5;
         player2.GetComponent<Player1>().HP = 5;
@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
         if (botNum == 0)
         {
             botNum++;
-            GameObject bot = (GameObject)(Instantiate(Resources.Load("BOT_2")));
+            GameObject bot = (GameObject)Instantiate(Resources.Load("BOT_2"));
             bot.SetActive(true);
             bot.GetComponent<Player1>().HP = 3;
             bot.GetComponent<Player1>().playRespawn();
@@ -186,10 +186,10 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void activePlayer() {
         
-        (player1.transform.FindChild("Pendulum").gameObject.GetComponent<Rigidbody2D>()).isKinematic = false;
+        player1.transform.FindChild("Pendulum").gameObject.GetComponent<Rigidbody2D>().isKinematic = false;
 
         if (player2 != null) { 
-            (player2.transform.FindChild("Pendulum").gameObject.GetComponent<Rigidbody2D>()).isKinematic = false;
+            player2.transform.FindChild("Pendulum").gameObject.GetComponent<Rigidbody2D>().isKinematic = false;
         }
     }
 
@@ -383,7 +383,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     bool needReRound() {
         if (player2 != null) { 
-            return player1.transform.FindChild("Pendulum").position.x < player2.transform.FindChild("Pendulum").position.x && delayReRound.expire() == true;
+            return player1.transform.FindChild("Pendulum").position.x < player2.transform.FindChild("Pendulum").position.x && delayReRound.expire();
         }
         return false;
     }
@@ -401,13 +401,11 @@ public class GameManager : MonoBehaviour
         carLeft.SendMessage("resetPos");
         carRight.SendMessage("resetPos");
         
-        Vector3 v3 = new Vector3(-4f, -2.44f, 0);
         // Each car gets two move messages: a Vector3 target and then a float.
-        carLeft.SendMessage("move", v3);
+        carLeft.SendMessage("move", new Vector3(-4f, -2.44f, 0));
         carLeft.SendMessage("move", 7.0f);
 
-        Vector3 v4 = new Vector3(4f, -2.44f, 0);
-        carRight.SendMessage("move", v4);
+        carRight.SendMessage("move", new Vector3(4f, -2.44f, 0));
         carRight.SendMessage("move", 7.0f);
 
     }
@@ -418,7 +416,7 @@ public class GameManager : MonoBehaviour
         if (botNum < Level.instance.chooseLevel && multiBotTime.expire())
         {
             botNum++;
-            GameObject bot = (GameObject)(Instantiate(Resources.Load("BOT_2")));
+            GameObject bot = (GameObject)Instantiate(Resources.Load("BOT_2"));
             bot.SetActive(true);
             bot.GetComponent<Player1>().HP = 3;
             bot.GetComponent<Player1>().playRespawn(); 

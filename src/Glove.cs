@@ -39,13 +39,13 @@ public class Glove : MonoBehaviour {
             // Power_01 for player 1.
             if (transform.parent.parent.parent.parent.parent.gameObject.CompareTag("MULTI_BOT_TAG") || transform.parent.parent.parent.parent.parent.gameObject.CompareTag("PLAYER_2_TAG"))
             {
-                GameObject newPower = (GameObject)(Instantiate(Resources.Load("Power_02")));
+                GameObject newPower = (GameObject)Instantiate(Resources.Load("Power_02"));
                 newPower.SetActive(true);
             }
 
             if (transform.parent.parent.parent.parent.parent.gameObject.CompareTag("PLAYER_1_TAG"))
             {
-                GameObject newPower = (GameObject)(Instantiate(Resources.Load("Power_01")));
+                GameObject newPower = (GameObject)Instantiate(Resources.Load("Power_01"));
                 newPower.SetActive(true);
             }
 
